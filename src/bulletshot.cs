@@ -58,7 +58,14 @@ public class BulletShot : MonoBehaviour
 			// Muzzle sits 0.6 right and 5 forward on the ground plane, then 1 up.
 			Vector3 vector3 = 0.6f * vector2 + 5f * vector;
 			Vector3 vector4 = transform.position;
-			if (Input.GetButton("Fire1"))
+			// The charge weapon: a press creates the charge shot, which sends itself on release.
+			if (((PlayerControl2)GetComponent(typeof(PlayerControl2))).weaponState == 1 && Input.GetButton("Fire1"))
+			{
+				if (Input.GetButtonDown("Fire1"))
+					Instantiate(ChargeBulletPrefab, vector4 + vector3 + Vector3.up, cameraTransform.rotation);
+				PlayerStatus.ChargeShotEnergy();
+			}
+			else if (Input.GetButton("Fire1"))
 			{
 				// The first shot needs Fire1 held for 41 frames. farsttime is not cleared on
 				// release, so partial holds add up.

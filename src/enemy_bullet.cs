@@ -153,7 +153,7 @@ public class enemy_bullet : MonoBehaviour
 		}
 		// A building piece whose parent is tagged "building" breaks as a whole: the effect spawns
 		// 50 units above the parent, and the parent is destroyed.
-		if (((Component)collision.gameObject.transform.parent).gameObject.tag == "building")
+		if (collision.gameObject.transform.parent != null && ((Component)collision.gameObject.transform.parent).gameObject.tag == "building")
 		{
 			UnityEngine.Object @object = breakEffect;
 			Transform transform = (collision.gameObject.transform.parent as Transform);
@@ -199,7 +199,7 @@ public class enemy_bullet : MonoBehaviour
 		{
 			return;
 		}
-		if (((Component)collision.gameObject.transform.parent).gameObject.tag == "building")
+		if (collision.gameObject.transform.parent != null && ((Component)collision.gameObject.transform.parent).gameObject.tag == "building")
 		{
 			UnityEngine.Object @object = breakEffect;
 			Transform transform = (collision.gameObject.transform.parent as Transform);
