@@ -76,7 +76,10 @@ public class ScreenTests
 		Assert.True(Play.Find<SkinnedMeshRenderer>("mesh").enabled);
 		Play.Frames(60);
 		Assert.False(Play.Find<SkinnedMeshRenderer>("mesh").enabled);
-		Play.Frames(1400);
+		Play.Frames(1200);
+		Assert.True(Camera.main.audio.volume < 1);
+		Assert.Equal("Ending", Host.SceneName);
+		Play.Frames(100);
 		Assert.Equal("Gameclear", Host.SceneName);
 	}
 
