@@ -89,7 +89,7 @@ namespace UnityEngine
 			Physics.Step();
 			Each(scripts, "Update");
 			foreach (Coroutine c in coroutines.ToArray())
-				if (!c.done && (!Alive(c.owner) || Ready(c)))
+				if (!c.done && (!Running(c.owner) || Ready(c)))
 					Advance(c);
 			coroutines.RemoveAll(c => c.done);
 			Labels.Clear();
@@ -113,7 +113,10 @@ namespace UnityEngine
 		internal static IEnumerable<Component> Live() =>
 			objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).Where(c => !(c is Behaviour b) || b.enabled).ToList();
 
-		static bool Alive(MonoBehaviour script) => !script.destroyed && script.enabled && script.gameObject.activeInHierarchy;
+		static bool Alive(MonoBehaviour script) => script.enabled && Running(script);
+
+		/// <summary>Coroutines go on while their script's object is live and active, enabled or not.</summary>
+		static bool Running(MonoBehaviour script) => !script.destroyed && script.gameObject.activeInHierarchy;
 
 		static void Each(List<MonoBehaviour> scripts, string message)
 		{
@@ -248,7 +251,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				if (!Alive(c.owner) || !c.routine.MoveNext())
+				if (!Running(c.owner) || !c.routine.MoveNext())
 				{
 					c.done = true;
 					return;
