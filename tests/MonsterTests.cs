@@ -6,8 +6,6 @@ public class MonsterTests
 {
 	static EnemyMain Monster() => Play.Find<EnemyMain>("enemy");
 
-	static GameObject Named(string name) => Host.Objects.FirstOrDefault(o => o.name == name);
-
 	[Fact]
 	public void Monster_walks_to_its_goal_stepping_and_breaking_the_buildings_in_its_way()
 	{
@@ -66,7 +64,7 @@ public class MonsterTests
 		Assert.True(enemy.animator.GetBool("plasma"));
 		Assert.Contains("plasma", Play.Output);
 		Assert.Contains("sound: charge", Play.Output);
-		Assert.NotNull(Named("plasma(Clone)"));
+		Assert.NotNull(Play.Named("plasma(Clone)"));
 	}
 
 	[Fact]
@@ -110,7 +108,7 @@ public class MonsterTests
 		EnemyMain enemy = Monster();
 		enemy.StartCoroutine(enemy.plasmaAttack());
 		Play.Frames(121);
-		enemy_bullet plasma = Named("plasma(Clone)").GetComponent<enemy_bullet>();
+		enemy_bullet plasma = Play.Named("plasma(Clone)").GetComponent<enemy_bullet>();
 		Assert.Equal(enemy.transform.TransformPoint(0, 5, 13), plasma.transform.position);
 		Assert.False(plasma.init);
 		Play.Frames(241);
@@ -135,16 +133,16 @@ public class MonsterTests
 		enemy.StartCoroutine(enemy.plasmaAttack());
 		Play.Frames(121);
 		GameObject building = GameObject.Find("building");
-		building.transform.position = Named("plasma(Clone)").transform.position;
+		building.transform.position = Play.Named("plasma(Clone)").transform.position;
 		Play.Frames(2);
 		Assert.True(building == null);
-		Assert.NotNull(Named("breakEffect(Clone)"));
+		Assert.NotNull(Play.Named("breakEffect(Clone)"));
 		Assert.Contains("sound: break", Play.Output);
 		Assert.DoesNotContain(Play.Output, line => line.StartsWith("error"));
 		Play.Frames(3);
-		Assert.NotNull(Named("breakEffect(Clone)"));
+		Assert.NotNull(Play.Named("breakEffect(Clone)"));
 		Play.Frames(1);
-		Assert.Null(Named("breakEffect(Clone)"));
+		Assert.Null(Play.Named("breakEffect(Clone)"));
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -24,6 +25,9 @@ static class Play
 		Host.Step(count, held, new Dictionary<string, float> { [axis] = value });
 
 	public static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+
+	/// <summary>Any live object of that name, active or not.</summary>
+	public static GameObject Named(string name) => Host.Objects.FirstOrDefault(o => o.name == name);
 
 	public static int Count(string name) => Output.FindAll(line => line == name).Count;
 }

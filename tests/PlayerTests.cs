@@ -6,8 +6,6 @@ public class PlayerTests
 {
 	static GameObject Player => GameObject.Find("Player");
 
-	static GameObject Named(string name) => Host.Objects.FirstOrDefault(o => o.name == name);
-
 	[Fact]
 	public void Walks_trots_after_three_seconds_and_dashes_for_energy()
 	{
@@ -17,7 +15,7 @@ public class PlayerTests
 		Assert.True(Player.transform.position.z > 1);
 		Assert.Equal(2, control.GetSpeed(), 2);
 		Assert.Equal(1, Player.GetComponent<Animator>().GetFloat("moveVertical"));
-		Assert.True(Named("BoostFlame_R").activeSelf);
+		Assert.True(Play.Named("BoostFlame_R").activeSelf);
 		Play.Axis(180, "Vertical", 1);
 		Assert.Equal(4, control.GetSpeed(), 2);
 		Play.Axis(60, "Vertical", 1, "LeftShift");
@@ -25,7 +23,7 @@ public class PlayerTests
 		Assert.True(Player.GetComponent<Animator>().GetBool("dash"));
 		Assert.Equal(1000 - 60 * 1.5f, PlayerStatus.playerEnergy);
 		Play.Frames(1);
-		Assert.False(Named("BoostFlame_L").activeSelf);
+		Assert.False(Play.Named("BoostFlame_L").activeSelf);
 	}
 
 	[Fact]
@@ -35,7 +33,7 @@ public class PlayerTests
 		Play.Axis(1, "Horizontal", 1, "Fire2");
 		Assert.True(PlayerStatus.IsEnergy());
 		Assert.True(Player.GetComponent<Animator>().GetBool("esc"));
-		Assert.True(Named("EvadeSound").activeSelf);
+		Assert.True(Play.Named("EvadeSound").activeSelf);
 		Assert.True(Player.transform.position.x > 100);
 		Play.Axis(1, "Horizontal", 1, "Fire2");
 		Assert.Contains("EMPTY", Play.Output);
@@ -77,21 +75,21 @@ public class PlayerTests
 	{
 		Play.Start(3);
 		Play.Frames(41, "Fire1");
-		Assert.Null(Named("bullet(Clone)"));
+		Assert.Null(Play.Named("bullet(Clone)"));
 		Play.Frames(1, "Fire1");
-		GameObject shot = Named("bullet(Clone)");
+		GameObject shot = Play.Named("bullet(Clone)");
 		Assert.NotNull(shot);
 		Assert.Equal(1, Play.Count("Gan"));
-		Assert.True(Named("GunSound").activeSelf);
+		Assert.True(Play.Named("GunSound").activeSelf);
 		Play.Frames(15, "Fire1");
 		Assert.Equal(4, Play.Count("Gan"));
 		Play.Frames(1);
-		Assert.False(Named("GunSound").activeSelf);
+		Assert.False(Play.Named("GunSound").activeSelf);
 		Play.Frames(90);
 		Assert.True(shot == null);
-		Assert.NotNull(Named("Ex(Clone)"));
+		Assert.NotNull(Play.Named("Ex(Clone)"));
 		Play.Frames(60);
-		Assert.Null(Named("Ex(Clone)"));
+		Assert.Null(Play.Named("Ex(Clone)"));
 	}
 
 	[Fact]
@@ -113,9 +111,9 @@ public class PlayerTests
 		Play.Axis(1, "Mouse ScrollWheel", 1);
 		Play.Frames(30, "Fire1");
 		Play.Frames(1);
-		GameObject shot = Named("ChargeBullet(Clone)");
+		GameObject shot = Play.Named("ChargeBullet(Clone)");
 		Assert.Single(Host.Objects, o => o.name == "ChargeBullet(Clone)");
-		Assert.Null(Named("bullet(Clone)"));
+		Assert.Null(Play.Named("bullet(Clone)"));
 		Assert.Equal(2 * 3.0f, shot.rigidbody.velocity.magnitude, 3);
 		Assert.True(Vector3.Dot(shot.rigidbody.velocity, shot.transform.position - Camera.main.transform.position) > 0);
 		Assert.Equal(30, Play.Count("ChargeShot"));
@@ -137,7 +135,7 @@ public class PlayerTests
 		Assert.Equal(2, PlayerStatus.playerEnergy);
 		Play.Axis(60, "Vertical", 1, "Fire1", "LeftShift");
 		Assert.Equal(122, PlayerStatus.playerEnergy);
-		Assert.Null(Named("bullet(Clone)"));
+		Assert.Null(Play.Named("bullet(Clone)"));
 		Play.Frames(439);
 		Assert.True(PlayerStatus.IsEnergy());
 		Play.Frames(1);
@@ -157,6 +155,6 @@ public class PlayerTests
 		Assert.True(life.isDead());
 		Play.Axis(60, "Vertical", 1, "Fire1");
 		Assert.Equal(Vector3.zero, Player.transform.position);
-		Assert.Null(Named("bullet(Clone)"));
+		Assert.Null(Play.Named("bullet(Clone)"));
 	}
 }
