@@ -158,16 +158,19 @@ namespace UnityEngine
 		internal static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 		internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		internal static List<Collider> Colliders() => Host.Live().OfType<Collider>().Where(c => c.enabled).ToList();
+		internal static List<Collider> Colliders() => Colliders(Host.Live());
+
+		static List<Collider> Colliders(IEnumerable<Component> live) => live.OfType<Collider>().Where(c => c.enabled).ToList();
 
 		/// <summary>Moves the rigidbodies, then sends OnCollisionEnter to each pair of overlapping colliders
 		/// that starts to touch and OnCollisionStay to each that still does, where one of the two has a
 		/// rigidbody: to the scripts of both objects, and of the rigidbody's object for a child collider.</summary>
 		internal static void Step()
 		{
-			foreach (Rigidbody body in Host.Live().OfType<Rigidbody>())
+			IEnumerable<Component> live = Host.Live();
+			foreach (Rigidbody body in live.OfType<Rigidbody>())
 				body.Move();
-			List<Collider> colliders = Colliders();
+			List<Collider> colliders = Colliders(live);
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
