@@ -1,4 +1,5 @@
-// The host's part: loads scene 0 and plays the game from standard input, one step a line:
+// The host's part: loads scene 0, or the build index given as the first argument, and plays the
+// game from standard input, one step a line:
 //   FRAMES [Fire1] [Fire2] [Jump] [Return] [Escape] [LeftShift] [Horizontal=1] [Vertical=-1] [Wheel=1]
 // Each step presses its buttons and keys anew: down on its first frame, held through it, up on the
 // frame after its last. Axes hold their value through the step. After each step one line tells what a
@@ -11,10 +12,10 @@ using UnityEngine;
 
 public static class Program
 {
-	public static void Main()
+	public static void Main(string[] args)
 	{
 		Scenes.Register();
-		Host.Start(0);
+		Host.Start(args.Length > 0 ? int.Parse(args[0]) : 0);
 		string line;
 		while (!Host.quit && (line = Console.ReadLine()) != null)
 		{
