@@ -145,8 +145,8 @@ public class EnemyMain : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs every frame while hostile. A new Attacking coroutine starts each frame, and only its
-    /// time checks stop attacks from overlapping.
+    /// Runs every frame while hostile. A new Attacking coroutine starts each frame, and its time
+    /// checks and the attacking flag stop attacks from overlapping.
     /// </summary>
     public virtual void Attack()
     {
@@ -191,6 +191,7 @@ public class EnemyMain : MonoBehaviour
         if (attacking_time + ATTACKING_RATE + Random.value * 5 < Time.timeSinceLevelLoad)
         {
             attacking_time = (int)Time.timeSinceLevelLoad;
+            attacking = true;
 
             // Slows down by 150 every 0.7 seconds until stopped. From 450 this takes three steps,
             // about 2.1 seconds.
@@ -220,6 +221,7 @@ public class EnemyMain : MonoBehaviour
         if (targetDistance(target) < 220 && !attacking)
         {
             attacking_time = (int)Time.timeSinceLevelLoad;
+            attacking = true;
 
             while (moveSpeed > 0)
             {
@@ -388,10 +390,10 @@ public class EnemyMain : MonoBehaviour
     }
 
     /// <summary>
-    /// Sweeps eye2 in 10 degree steps until something lies within 2500 units. It recurses with no
-    /// limit, so if nothing is in range it recurses without end.
+    /// Sweeps eye2 in 10 degree steps until something lies within 2500 units. After a full turn
+    /// with nothing in range, the goal is the target.
     /// </summary>
-    public Transform search()
+    public Transform search(int sweep = 0)
     {
         RaycastHit hit = new RaycastHit();
         Transform enemy;
@@ -399,11 +401,13 @@ public class EnemyMain : MonoBehaviour
         {
             enemy = hit.transform;
         }
-        else
+        else if (sweep < 36)
         {
             eye2.Rotate(0, 10, 0);
-            enemy = search();
+            enemy = search(sweep + 1);
         }
+        else
+            enemy = goalPosition;
         return enemy;
     }
 

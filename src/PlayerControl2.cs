@@ -381,13 +381,13 @@ public class PlayerControl2 : MonoBehaviour
 				transform.rotation = Quaternion.LookRotation(vector2);
 			if (IsGrounded())
 			{
+				lastGroundedTime = Time.time;
 			}
 			if (Input.GetButton("Fire1"))
 				transform.rotation = Quaternion.LookRotation(moveD);
-			lastGroundedTime = Time.time;
 			// inAirVelocity lasts one frame and is rebuilt in UpdateSmoothedMovementDirection.
 			inAirVelocity = Vector3.zero;
-			if (jumping)
+			if (jumping && IsGrounded())
 			{
 				jumping = false;
 				SendMessage("DidLand", SendMessageOptions.DontRequireReceiver);

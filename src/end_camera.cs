@@ -115,7 +115,7 @@ public class end_camera : MonoBehaviour {
 			// Speed scales with start distance over remaining distance, so the camera speeds up as
 			// it nears. Starting 7 units away, at 3 units left the factor is 7/3. The divisor is
 			// never 0 here because the zero case returns above.
-			transform.Translate(vec*Time.deltaTime*(moveSpeed/100f)*(direction/(Distance(transform.position,target))));
+			transform.Translate(vec*Time.deltaTime*(moveSpeed/100f)*(direction/(float)(Distance(transform.position,target))), Space.World);
 			yield return null;//1フレーム待機
 
 		}

@@ -68,7 +68,7 @@ public class op_camera : MonoBehaviour {
 			// Speed is scaled by length over the remaining distance, so the camera speeds up as it
 			// closes in. With length 100 and 50 units left, the factor is 2. The check above runs
 			// first, so this division never sees 0.
-			transform.Translate(vec * Time.deltaTime * (moveSpeed/100f) * (length / Distance(transform.position, target)));
+			transform.Translate(vec * Time.deltaTime * (moveSpeed/100f) * (length / Distance(transform.position, target)), Space.World);
 			yield return null;
 		}
 	}

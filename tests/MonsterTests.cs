@@ -52,6 +52,19 @@ public class MonsterTests
 	}
 
 	[Fact]
+	public void Hostile_monster_with_nothing_in_reach_of_its_sweep_targets_its_goal()
+	{
+		Play.Start(3);
+		Play.Frames(1);
+		EnemyMain enemy = Monster();
+		GameObject.Find("Player").transform.position = new Vector3(0, 0, -5000);
+		enemy.transform.position = new Vector3(25000, 0, 250);
+		enemy.hostile_conter = 2000;
+		Play.Frames(1);
+		Assert.Equal(enemy.goalPosition, enemy.target);
+	}
+
+	[Fact]
 	public void Far_target_draws_a_plasma_attack()
 	{
 		Play.Start(3);
@@ -98,6 +111,24 @@ public class MonsterTests
 		Play.Frames(120);
 		Assert.Contains("sound: punch", Play.Output);
 		Assert.True(life.isDead());
+	}
+
+	[Fact]
+	public void Walking_monster_throws_one_punch_at_a_time()
+	{
+		Play.Start(3);
+		Play.Frames(1);
+		EnemyMain enemy = Monster();
+		PlayerCollider life = Play.Find<PlayerCollider>("Player");
+		life.transform.position = enemy.transform.TransformPoint(0, 0, 1.5f);
+		enemy.hostile_conter = 2000;
+		enemy.attacking_time = -20;
+		Play.Frames(200);
+		// The player steps out of reach before the swing lands.
+		life.transform.position = enemy.transform.TransformPoint(0, 0, 3);
+		Play.Frames(300);
+		Assert.False(life.isDead());
+		Assert.Equal(1, Play.Count("sound: punch"));
 	}
 
 	[Fact]

@@ -47,7 +47,10 @@ public class ScreenTests
 		Assert.Equal(4, Host.Objects.Count(o => o.name == "house"));
 		Play.Frames(780);
 		Assert.True(Host.Objects.Count(o => o.name == "house") < 4);
-		Play.Frames(1500);
+		Play.Frames(660);
+		// The last shot looks back toward z=0 while it moves to larger z.
+		Assert.Equal(new Vector3(900, 78, 807), Camera.main.transform.position);
+		Play.Frames(840);
 		Assert.Contains("error: SendMessage action has no receiver! (on player9)", Play.Output);
 		Assert.Equal("Manual", Host.SceneName);
 	}
@@ -76,7 +79,7 @@ public class ScreenTests
 		Assert.True(Play.Find<SkinnedMeshRenderer>("mesh").enabled);
 		Play.Frames(60);
 		Assert.False(Play.Find<SkinnedMeshRenderer>("mesh").enabled);
-		Play.Frames(1200);
+		Play.Frames(1100);
 		Assert.True(Camera.main.audio.volume < 1);
 		Assert.Equal("Ending", Host.SceneName);
 		Play.Frames(100);

@@ -109,6 +109,8 @@ namespace UnityEngine
 
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
+	public enum Space { World, Self }
+
 	public class Component : Object
 	{
 		internal GameObject go;
@@ -225,6 +227,7 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
 		public void Translate(Vector3 translation) => position += TransformDirection(translation);
+		public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : TransformDirection(translation);
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
 
 		public void Rotate(Vector3 eulerAngles) => localRotation = (localRotation * Quaternion.Euler(eulerAngles)).normalized;
