@@ -6,6 +6,19 @@ public class MonsterTests
 {
 	static EnemyMain Monster() => Play.Find<EnemyMain>("enemy");
 
+	/// <summary>The stage with the player that many monster sizes ahead of it, and the monster hostile
+	/// with its attack cool-down over.</summary>
+	static EnemyMain ReadyToAttack(float playerAhead)
+	{
+		Play.Start(3);
+		Play.Frames(1);
+		EnemyMain enemy = Monster();
+		GameObject.Find("Player").transform.position = enemy.transform.TransformPoint(0, 0, playerAhead);
+		enemy.hostile_conter = 2000;
+		enemy.attacking_time = -20;
+		return enemy;
+	}
+
 	[Fact]
 	public void Monster_walks_to_its_goal_stepping_and_breaking_the_buildings_in_its_way()
 	{
@@ -83,12 +96,7 @@ public class MonsterTests
 	[Fact]
 	public void Player_in_sight_at_mid_range_draws_homing_volleys_from_the_four_cylinders()
 	{
-		Play.Start(3);
-		Play.Frames(1);
-		EnemyMain enemy = Monster();
-		GameObject.Find("Player").transform.position = enemy.transform.TransformPoint(0, 0, 6);
-		enemy.hostile_conter = 2000;
-		enemy.attacking_time = -20;
+		EnemyMain enemy = ReadyToAttack(6);
 		Play.Frames(600);
 		Assert.Equal(enemy.player, enemy.target);
 		Assert.Equal(20, Host.Objects.Count(o => o.name == "horming(Clone)"));
@@ -98,13 +106,8 @@ public class MonsterTests
 	[Fact]
 	public void Punch_hurts_the_player_standing_in_front_once_the_swing_lands()
 	{
-		Play.Start(3);
-		Play.Frames(1);
-		EnemyMain enemy = Monster();
+		EnemyMain enemy = ReadyToAttack(1.5f);
 		PlayerCollider life = Play.Find<PlayerCollider>("Player");
-		life.transform.position = enemy.transform.TransformPoint(0, 0, 1.5f);
-		enemy.hostile_conter = 2000;
-		enemy.attacking_time = -20;
 		Play.Frames(300);
 		Assert.True(enemy.punchiParticle.isPlaying);
 		Assert.False(life.isDead());
@@ -116,13 +119,8 @@ public class MonsterTests
 	[Fact]
 	public void Walking_monster_throws_one_punch_at_a_time()
 	{
-		Play.Start(3);
-		Play.Frames(1);
-		EnemyMain enemy = Monster();
+		EnemyMain enemy = ReadyToAttack(1.5f);
 		PlayerCollider life = Play.Find<PlayerCollider>("Player");
-		life.transform.position = enemy.transform.TransformPoint(0, 0, 1.5f);
-		enemy.hostile_conter = 2000;
-		enemy.attacking_time = -20;
 		Play.Frames(200);
 		// The player steps out of reach before the swing lands.
 		life.transform.position = enemy.transform.TransformPoint(0, 0, 3);
