@@ -35,7 +35,7 @@ public class EnergyGaugeUI : MonoBehaviour {
 		GUI.DrawTexture(new Rect(8, 5, 45, 90), r4Image, ScaleMode.StretchToFit, true, 10.0f);
 		GUI.BeginGroup(new Rect(50, 50, maxUIEnergy + 20, 30));
 		GUI.DrawTexture(new Rect(0, 0, maxUIEnergy + 20, 30), gaugeImage, ScaleMode.StretchToFit, true, 10.0f);
-		if (!PlayerStatus.IsEnergy()) {
+		if (!PlayerStatus.IsEnergyEmpty()) {
 			// The group's width clips the full-length texture, so only UIEnergy pixels of it show.
 			GUI.BeginGroup(new Rect(11, 5, UIEnergy, 18));
 			GUI.DrawTexture(new Rect(2, 2, maxUIEnergy, 18), energyGaugeImage, ScaleMode.StretchToFit, true, 10.0f);

@@ -136,18 +136,17 @@ public class PlayerControl2 : MonoBehaviour
 
 	public virtual void UpdateSmoothedMovementDirection()
 	{
-		bool hr = true;
-		Transform transform = Camera.main.transform;
+		Transform cameraTransform = Camera.main.transform;
 		bool grounded = IsGrounded();
-		Vector3 vector = transform.TransformDirection(Vector3.forward);
-		vector.y = 0;
-		vector = vector.normalized;
+		Vector3 forward = cameraTransform.TransformDirection(Vector3.forward);
+		forward.y = 0;
+		forward = forward.normalized;
 		// Camera forward turned 90° about Y, which is camera right on the ground plane: (0,0,1)
 		// gives (1,0,0).
-		Vector3 vector2 = new Vector3(vector.z, (float)0, -vector.x);
-		float num = Input.GetAxisRaw("Vertical");
-		float num2 = Input.GetAxisRaw("Horizontal");
-		if (num < (-0.2f))
+		Vector3 right = new Vector3(forward.z, 0, -forward.x);
+		float vertical = Input.GetAxisRaw("Vertical");
+		float horizontal = Input.GetAxisRaw("Horizontal");
+		if (vertical < (-0.2f))
 		{
 			movingBack = true;
 		}
@@ -155,51 +154,50 @@ public class PlayerControl2 : MonoBehaviour
 		{
 			movingBack = false;
 		}
-		bool boolean = isMoving;
+		bool wasMoving = isMoving;
 		
-		isMoving = (Mathf.Abs(num2) > 0.1f)||(Mathf.Abs(num) > 0.1f);
-		Vector3 vector3 = num2 * vector2 + num * vector;
-		Vector3 vector4 = vector;
-		moveD = vector4.normalized;
+		isMoving = (Mathf.Abs(horizontal) > 0.1f)||(Mathf.Abs(vertical) > 0.1f);
+		Vector3 targetDirection = horizontal * right + vertical * forward;
+		moveD = forward.normalized;
 		lockCameraTimer += Time.deltaTime;
 
 		// Reset whenever movement starts or stops, so the timer counts time since the last change.
-		if (isMoving != boolean)
+		if (isMoving != wasMoving)
 		{
 			lockCameraTimer = 0f;
 		}
-		if (vector3 != Vector3.zero)
+		if (targetDirection != Vector3.zero)
 		{
 			// Below 90% of walk speed and grounded, the facing snaps to the input. Otherwise it
-			// turns at rotateSpeed degrees per second; 0.017453292 converts degrees to radians.
+			// turns at rotateSpeed degrees per second; Mathf.Deg2Rad converts degrees to radians.
 			// 500°/s at 60 fps is about 8.3° per frame.
 			if (moveSpeed < walkSpeed * 0.9f && grounded)
 			{
-				moveDirection = vector3.normalized;
+				moveDirection = targetDirection.normalized;
 			}
 			else
 			{
-				moveDirection = Vector3.RotateTowards(moveDirection, vector3, rotateSpeed * 0.017453292f * Time.deltaTime, 1000f);
-				moveD = Vector3.RotateTowards(moveD, vector4, rotateSpeed * 0.017453292f * Time.deltaTime, 1000f);
+				moveDirection = Vector3.RotateTowards(moveDirection, targetDirection, rotateSpeed * Mathf.Deg2Rad * Time.deltaTime, 1000f);
+				moveD = Vector3.RotateTowards(moveD, forward, rotateSpeed * Mathf.Deg2Rad * Time.deltaTime, 1000f);
 				// moveD always ends as the flattened camera forward. Firing turns the player to
 				// face it.
-				moveD = vector4.normalized;
+				moveD = forward.normalized;
 				moveDirection = moveDirection.normalized;
 			}
 		}
-		float num3 = speedSmoothing * Time.deltaTime;
+		float curSmooth = speedSmoothing * Time.deltaTime;
 		
-		float num4 = Mathf.Min(vector3.magnitude, 1f);
+		float targetSpeed = Mathf.Min(targetDirection.magnitude, 1f);
 		_characterState = CharacterState.Idle;
 
-		// IsEnergy returns true when the pool is empty, so a true value blocks evade and dash.
-		bool empty = PlayerStatus.IsEnergy();
-		if (empty == hr) Debug.Log ("EMPTY");
+		// An empty pool blocks evade and dash.
+		bool empty = PlayerStatus.IsEnergyEmpty();
+		if (empty) Debug.Log ("EMPTY");
 		if (!empty && Input.GetButtonDown("Fire2"))
 		{
-			// Energy is charged only while a direction is held. With no direction num4 is already
-			// 0, so the multiplier has no effect.
-			if (num != 0 || num2 != 0)
+			// Energy is charged only while a direction is held. With no direction targetSpeed is
+			// already 0, so the multiplier has no effect.
+			if (vertical != 0 || horizontal != 0)
 			{
 				PlayerStatus.EvadeEnergy();
 				evadeSound.gameObject.SetActiveRecursively(true);
@@ -207,29 +205,29 @@ public class PlayerControl2 : MonoBehaviour
 			}
 			// evadeCost equals MaxPlayerEnergy, so one evade from full drops the pool to 0 and
 			// latches it empty.
-			num4 *= evadeSpeed;
+			targetSpeed *= evadeSpeed;
 		}
 		else if (!empty && (Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift)))
 		{
-			if (num != 0 || num2 != 0)
+			if (vertical != 0 || horizontal != 0)
 				PlayerStatus.DashEnergy();
 			anima.SetBool("dash", true);
-			num4 *= runSpeed;
+			targetSpeed *= runSpeed;
 			_characterState = CharacterState.Running;
 		}
 		else if (Time.time - trotAfterSeconds > walkTimeStart)
 		{
 			anima.SetBool("dash", false);
-			num4 *= trotSpeed;
+			targetSpeed *= trotSpeed;
 			_characterState = CharacterState.Trotting;
 		}
 		else
 		{
 			anima.SetBool("dash", false);
-			num4 *= walkSpeed;
+			targetSpeed *= walkSpeed;
 			_characterState = CharacterState.Walking;
 		}
-		moveSpeed = Mathf.Lerp(moveSpeed, num4, num3);
+		moveSpeed = Mathf.Lerp(moveSpeed, targetSpeed, curSmooth);
 		if (moveSpeed < walkSpeed * 0.3f)
 		{
 			walkTimeStart = Time.time;
@@ -246,7 +244,7 @@ public class PlayerControl2 : MonoBehaviour
 			if (jumping)
 				lockCameraTimer = 0f;
 			if (isMoving)
-				inAirVelocity += vector3.normalized * Time.deltaTime * inAirControlAcceleration;
+				inAirVelocity += targetDirection.normalized * Time.deltaTime * inAirControlAcceleration;
 		}
 	}
 
@@ -267,13 +265,12 @@ public class PlayerControl2 : MonoBehaviour
 
 	public virtual void ApplyGravity()
 	{
-		bool hr = true;
 		if (isControllable)
 		{
 			bool button = Input.GetButton("Jump");
 			// InAir is set true when grounded and false here, so the jump animation fires once per
 			// landing.
-			if (button && InAir == hr)
+			if (button && InAir)
 			{
 				anima.SetBool("jump", true);
 				anima.SetBool("InAir", true);
@@ -305,7 +302,7 @@ public class PlayerControl2 : MonoBehaviour
 	{
 		// An empty pool makes the jump speed 0. Otherwise jumpHeight 0.5 and gravity 20 give
 		// sqrt(20) ≈ 4.47 units/s.
-		if (PlayerStatus.IsEnergy())
+		if (PlayerStatus.IsEnergyEmpty())
 			targetJumpHeight = 0;
 		return Mathf.Sqrt(2f * targetJumpHeight * gravity);
 	}
@@ -368,17 +365,17 @@ public class PlayerControl2 : MonoBehaviour
 				anima.SetBool("Fire", true);
 			else
 				anima.SetBool("Fire", false);
-			Vector3 vector = moveDirection * moveSpeed + new Vector3((float)0, verticalSpeed, (float)0) + inAirVelocity;
-			vector *= Time.deltaTime;
+			Vector3 movement = moveDirection * moveSpeed + new Vector3(0, verticalSpeed, 0) + inAirVelocity;
+			movement *= Time.deltaTime;
 			CharacterController characterController = (CharacterController)GetComponent(typeof(CharacterController));
 			// These flags drive IsGrounded on the next frame.
-			collisionFlags = characterController.Move(vector);
-			Vector3 vector2 = vector;
-			vector2.y = 0;
+			collisionFlags = characterController.Move(movement);
+			Vector3 horizontalMovement = movement;
+			horizontalMovement.y = 0;
 			// A near-zero horizontal step (under about 0.03 units) leaves the facing unchanged, so
 			// LookRotation never gets a zero vector.
-			if (!(vector2.sqrMagnitude <= 0.001f))
-				transform.rotation = Quaternion.LookRotation(vector2);
+			if (!(horizontalMovement.sqrMagnitude <= 0.001f))
+				transform.rotation = Quaternion.LookRotation(horizontalMovement);
 			if (IsGrounded())
 			{
 				lastGroundedTime = Time.time;

@@ -51,7 +51,6 @@ public class PlayerStatus : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool hr = true;
 		// No regeneration while the game is paused with timeScale 0.
 		if (Time.timeScale != 0)
 		{
@@ -63,8 +62,8 @@ public class PlayerStatus : MonoBehaviour
 				playerEnergy = 0;
 			}
 			if (MaxPlayerEnergy > playerEnergy && !emptyEnergy) playerEnergy += recoveryEnergy;
-			else if (MaxPlayerEnergy > playerEnergy && emptyEnergy == hr) playerEnergy += emptyRecoveryEnergy;
-			else if (MaxPlayerEnergy <= playerEnergy && emptyEnergy == hr)
+			else if (MaxPlayerEnergy > playerEnergy && emptyEnergy) playerEnergy += emptyRecoveryEnergy;
+			else if (MaxPlayerEnergy <= playerEnergy && emptyEnergy)
 			{
 				emptyEnergy = false;
 				playerEnergy = MaxPlayerEnergy;
@@ -115,7 +114,7 @@ public class PlayerStatus : MonoBehaviour
 	/// <summary>
 	/// True means the pool is empty.
 	/// </summary>
-	public static bool IsEnergy()
+	public static bool IsEnergyEmpty()
 	{
 		return emptyEnergy;
 	}

@@ -31,7 +31,7 @@ public class PlayerTests
 	{
 		Play.Start(3);
 		Play.Axis(1, "Horizontal", 1, "Fire2");
-		Assert.True(PlayerStatus.IsEnergy());
+		Assert.True(PlayerStatus.IsEnergyEmpty());
 		Assert.True(Player.GetComponent<Animator>().GetBool("esc"));
 		Assert.True(Play.Named("EvadeSound").activeSelf);
 		Assert.True(Player.transform.position.x > 100);
@@ -131,15 +131,15 @@ public class PlayerTests
 		Assert.Equal(gauge.UIEnergy + "", Host.Labels.Single());
 		PlayerStatus.playerEnergy = -5;
 		Play.Frames(1);
-		Assert.True(PlayerStatus.IsEnergy());
+		Assert.True(PlayerStatus.IsEnergyEmpty());
 		Assert.Equal(2, PlayerStatus.playerEnergy);
 		Play.Axis(60, "Vertical", 1, "Fire1", "LeftShift");
 		Assert.Equal(122, PlayerStatus.playerEnergy);
 		Assert.Null(Play.Named("bullet(Clone)"));
 		Play.Frames(439);
-		Assert.True(PlayerStatus.IsEnergy());
+		Assert.True(PlayerStatus.IsEnergyEmpty());
 		Play.Frames(1);
-		Assert.False(PlayerStatus.IsEnergy());
+		Assert.False(PlayerStatus.IsEnergyEmpty());
 		Assert.Equal(1000, PlayerStatus.playerEnergy);
 	}
 
