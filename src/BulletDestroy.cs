@@ -8,7 +8,6 @@ public class BulletDestroy : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		Vector3 vector = transform.position;
 	}
 
 	/// <summary>

@@ -36,10 +36,9 @@ public class ChargeBullet : MonoBehaviour
 		}
 		if (Input.GetButtonUp("Fire1"))
 		{
-			Transform transform2 = Camera.main.transform;
 			transform.rotation = cameraTransform.rotation;
-			Vector3 vector = (transform2.position - transform.position).normalized;
-			rigidbody.velocity = vector * -BulletSpeed * ChargeTime;
+			Vector3 toCamera = (cameraTransform.position - transform.position).normalized;
+			rigidbody.velocity = toCamera * -BulletSpeed * ChargeTime;
 			ChargeTime = 0.1f;
 		}
 	}

@@ -55,23 +55,13 @@ public class Gameclear : MonoBehaviour
 			}
 			if (!ep)
 			{
-				// pixelInset is a struct, so each change is written back.
+				// pixelInset is a struct, so the changed copy is written back.
 				Rect pixelInset = staff.pixelInset;
 				pixelInset.width = Screen.width;
+				pixelInset.height = Screen.height;
+				pixelInset.center = new Vector2(0, pixelInset.center.y);
+				pixelInset.center = new Vector2(pixelInset.center.x, 0);
 				staff.pixelInset = pixelInset;
-				Rect pixelInset2 = staff.pixelInset;
-				pixelInset2.height = Screen.height;
-				staff.pixelInset = pixelInset2;
-				Rect pixelInset3 = staff.pixelInset;
-				Vector2 center = pixelInset3.center;
-				center.x = 0;
-				pixelInset3.center = center;
-				staff.pixelInset = pixelInset3;
-				Rect pixelInset4 = staff.pixelInset;
-				Vector2 center2 = pixelInset4.center;
-				center2.y = 0;
-				pixelInset4.center = center2;
-				staff.pixelInset = pixelInset4;
 				ep = true;
 				audio.PlayOneShot(se, 2f);
 				fadeOut();
@@ -94,7 +84,7 @@ public class Gameclear : MonoBehaviour
 		GUI.color = color;
 		// A lower GUI.depth draws on top of other OnGUI output.
 		GUI.depth = drawDepth;
-		GUI.DrawTexture(new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height), title);
+		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), title);
 	}
 
 	public virtual void fadeIn()

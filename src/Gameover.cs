@@ -34,6 +34,6 @@ public class Gameover : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		GUI.DrawTexture(new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height), title);
+		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), title);
 	}
 }

@@ -21,6 +21,6 @@ public class Manual : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		GUI.DrawTexture(new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height), manual);
+		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), manual);
 	}
 }

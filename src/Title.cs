@@ -37,6 +37,6 @@ public class Title : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		GUI.DrawTexture(new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height), title);
+		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), title);
 	}
 }

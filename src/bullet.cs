@@ -38,7 +38,7 @@ public class bullet : MonoBehaviour
 	{
 		if (index == 0)
 		{
-			transform.Translate((float)0, (float)0, (float)10);
+			transform.Translate(0, 0, 10);
 
 			line.SetPosition(0, transform.position);
 			linePositions[0] = transform.position;

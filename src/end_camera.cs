@@ -97,7 +97,7 @@ public class end_camera : MonoBehaviour {
 	/// target, and it then snaps onto it.
 	/// </summary>
 	public virtual IEnumerator MoveTo(Vector3 startPoint ,Vector3 target,Transform lookTarget) {
-		var direction = Distance(startPoint ,target);
+		var length = Distance(startPoint ,target);
 		while(true){
 
 			var vec = target-transform.position;
@@ -115,7 +115,7 @@ public class end_camera : MonoBehaviour {
 			// Speed scales with start distance over remaining distance, so the camera speeds up as
 			// it nears. Starting 7 units away, at 3 units left the factor is 7/3. The divisor is
 			// never 0 here because the zero case returns above.
-			transform.Translate(vec*Time.deltaTime*(moveSpeed/100f)*(direction/(float)(Distance(transform.position,target))), Space.World);
+			transform.Translate(vec*Time.deltaTime*(moveSpeed/100f)*(length/(float)(Distance(transform.position,target))), Space.World);
 			yield return null;//1フレーム待機
 
 		}
@@ -271,9 +271,8 @@ public class end_camera : MonoBehaviour {
 
 		alpha = Mathf.Clamp01(alpha);
 
-		float a = alpha;
 		Color newColor = GUI.color;
-		newColor.a = a;
+		newColor.a = alpha;
 		GUI.color = newColor;
 
 		GUI.depth = drawDepth;

@@ -243,20 +243,17 @@ public class scene : MonoBehaviour {
 	/// fadeOutTexture.
 	/// </summary>
 	public virtual void Start (){
-		var aaa = 0;
-		var bbb = summary1.color;
-		bbb.a = aaa;
-		summary1.color = bbb;
+		var color1 = summary1.color;
+		color1.a = 0;
+		summary1.color = color1;
 
-		var ccc = 0;
-		var ddd = summary2.color;
-		ddd.a = ccc;
-		summary2.color = ddd;
+		var color2 = summary2.color;
+		color2.a = 0;
+		summary2.color = color2;
 
-		var eee = 0;
-		var fff = summary3.color;
-		fff.a = eee;
-		summary3.color = fff;
+		var color3 = summary3.color;
+		color3.a = 0;
+		summary3.color = color3;
 	 
 		setSummary1();
 	}
