@@ -6,13 +6,19 @@ public class MonsterTests
 {
 	static EnemyMain Monster() => Play.Find<EnemyMain>("enemy");
 
+	/// <summary>The stage after its first frame, and its monster.</summary>
+	static EnemyMain StartStage()
+	{
+		Play.Start(3);
+		Play.Frames(1);
+		return Monster();
+	}
+
 	/// <summary>The stage with the player that many monster sizes ahead of it, and the monster hostile
 	/// with its attack cool-down over.</summary>
 	static EnemyMain ReadyToAttack(float playerAhead)
 	{
-		Play.Start(3);
-		Play.Frames(1);
-		EnemyMain enemy = Monster();
+		EnemyMain enemy = StartStage();
 		GameObject.Find("Player").transform.position = enemy.transform.TransformPoint(0, 0, playerAhead);
 		enemy.hostile_conter = 2000;
 		enemy.attacking_time = -20;
@@ -22,9 +28,7 @@ public class MonsterTests
 	[Fact]
 	public void Monster_walks_to_its_goal_stepping_and_breaking_the_buildings_in_its_way()
 	{
-		Play.Start(3);
-		Play.Frames(1);
-		EnemyMain enemy = Monster();
+		EnemyMain enemy = StartStage();
 		Assert.Equal(1, Play.Count("sound: step"));
 		Play.Frames(60);
 		Assert.Equal(250 - 61 * 100 / 60f, enemy.transform.position.x, 1);
@@ -55,9 +59,7 @@ public class MonsterTests
 	[Fact]
 	public void Hostile_monster_without_the_player_in_sight_targets_what_its_sweeping_ray_hits()
 	{
-		Play.Start(3);
-		Play.Frames(1);
-		EnemyMain enemy = Monster();
+		EnemyMain enemy = StartStage();
 		GameObject.Find("Player").transform.position = new Vector3(0, 0, -5000);
 		enemy.hostile_conter = 2000;
 		Play.Frames(1);
@@ -67,9 +69,7 @@ public class MonsterTests
 	[Fact]
 	public void Hostile_monster_with_nothing_in_reach_of_its_sweep_targets_its_goal()
 	{
-		Play.Start(3);
-		Play.Frames(1);
-		EnemyMain enemy = Monster();
+		EnemyMain enemy = StartStage();
 		GameObject.Find("Player").transform.position = new Vector3(0, 0, -5000);
 		enemy.transform.position = new Vector3(25000, 0, 250);
 		enemy.hostile_conter = 2000;
@@ -80,9 +80,7 @@ public class MonsterTests
 	[Fact]
 	public void Far_target_draws_a_plasma_attack()
 	{
-		Play.Start(3);
-		Play.Frames(1);
-		EnemyMain enemy = Monster();
+		EnemyMain enemy = StartStage();
 		GameObject.Find("Player").transform.position = new Vector3(0, 0, -5000);
 		enemy.hostile_conter = 2000;
 		enemy.attacking_time = -20;
@@ -132,9 +130,7 @@ public class MonsterTests
 	[Fact]
 	public void Plasma_charges_on_the_muzzle_flies_bursts_grows_and_hurts_the_player_it_touches()
 	{
-		Play.Start(3);
-		Play.Frames(1);
-		EnemyMain enemy = Monster();
+		EnemyMain enemy = StartStage();
 		enemy.StartCoroutine(enemy.plasmaAttack());
 		Play.Frames(121);
 		enemy_bullet plasma = Play.Named("plasma(Clone)").GetComponent<enemy_bullet>();
@@ -156,9 +152,7 @@ public class MonsterTests
 	[Fact]
 	public void Plasma_touching_a_lone_building_removes_it_with_the_break_effect()
 	{
-		Play.Start(3);
-		Play.Frames(1);
-		EnemyMain enemy = Monster();
+		EnemyMain enemy = StartStage();
 		enemy.StartCoroutine(enemy.plasmaAttack());
 		Play.Frames(121);
 		GameObject building = GameObject.Find("building");
@@ -177,9 +171,7 @@ public class MonsterTests
 	[Fact]
 	public void Dead_monster_plays_its_death_and_the_ending_loads()
 	{
-		Play.Start(3);
-		Play.Frames(1);
-		EnemyMain enemy = Monster();
+		EnemyMain enemy = StartStage();
 		enemy.hp = 200;
 		ParticleSystem death = enemy.deathParticle;
 		Play.Frames(120, "Fire1");
@@ -200,9 +192,7 @@ public class MonsterTests
 	[Fact]
 	public void Monster_at_its_goal_loads_the_game_over()
 	{
-		Play.Start(3);
-		Play.Frames(1);
-		EnemyMain enemy = Monster();
+		EnemyMain enemy = StartStage();
 		enemy.goalPosition.position = enemy.transform.position - new Vector3(50, 0, 0);
 		Play.Frames(29);
 		Assert.Equal("GameMain", Host.SceneName);
